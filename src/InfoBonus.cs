@@ -27,11 +27,11 @@ namespace BridaRex
 
 		private string licKey;
 
-		private string prodCode;
+		protected string prodCode;
 
-		private string softName;
+		protected string softName;
 
-		private string companyname;
+		protected string companyname;
 
 		private PictureBox picSide;
 
@@ -45,7 +45,7 @@ namespace BridaRex
 
 		private Label lblRegPrompt;
 
-		private TextBox txtRegCode;
+		protected TextBox txtRegCode;
 
 		private Button btnPrev;
 
@@ -61,9 +61,9 @@ namespace BridaRex
 
 		private Label lblName;
 
-		private TextBox txtEmail;
+		protected TextBox txtEmail;
 
-		private TextBox txtName;
+		protected TextBox txtName;
 
 		private ErrorProvider err;
 
@@ -230,7 +230,7 @@ namespace BridaRex
 		/// <summary>
 		/// On success the key is this adapter's MAC address string; on failure it is "".
 		/// </summary>
-		private string RegisterBonus()
+		protected virtual string RegisterBonus()
 		{
 			string text = "";
 			Security security = new Security(Globals.GoodCode);
@@ -242,7 +242,7 @@ namespace BridaRex
 			return "";
 		}
 
-		private bool SendRegCode()
+		protected virtual bool SendRegCode()
 		{
 			new Security(Globals.GoodCode);
 			return PublicSys.CreateBonusCode(txtName.Text, txtEmail.Text, prodCode);

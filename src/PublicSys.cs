@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using BridaRex.Properties;
 using System.IO;
 using System.Collections.Generic;
+using SecLicConst;
 using SecurityLic;
 using static Functions.Functions;
 
@@ -62,7 +63,7 @@ namespace BridaRex
             string myprodcode = DecryptedLines[2];
             string result = HttpWebResponseToString(
                     GetWebPageData(
-                        "https://customerapi.licensing.example/api/islicensevalid", 
+                        Globals.ApiUrl + "islicensevalid", 
                         Method.POST,
                         new Dictionary<string, string>()
                         {
@@ -130,7 +131,7 @@ namespace BridaRex
             string myprodcode = DecryptedLines[2];
             string result = HttpWebResponseToString(
                     GetWebPageData(
-                        "https://customerapi.licensing.example/api/istrialvalid", 
+                        Globals.ApiUrl + "istrialvalid", 
                         Method.POST,
                         new Dictionary<string, string>()
                         {
@@ -191,7 +192,7 @@ namespace BridaRex
         {   
             string result = HttpWebResponseToString(
                     GetWebPageData(
-                        "https://customerapi.licensing.example/api/registersoftwarenew", 
+                        Globals.ApiUrl + "registersoftwarenew", 
                         Method.POST,
                         new Dictionary<string, string>()
                         {
@@ -233,7 +234,7 @@ namespace BridaRex
         {   
             string result = HttpWebResponseToString(
                     GetWebPageData(
-                        "https://customerapi.licensing.example/api/registerbonus", 
+                        Globals.ApiUrl + "registerbonus", 
                         Method.POST,
                         new Dictionary<string, string>()
                         {
@@ -270,7 +271,7 @@ namespace BridaRex
         {
             string result = HttpWebResponseToString(
                     GetWebPageData(
-                        "https://customerapi.licensing.example/api/createbonuscode", 
+                        Globals.ApiUrl + "createbonuscode", 
                         Method.POST,
                         new Dictionary<string, string>()
                         {
@@ -295,7 +296,7 @@ namespace BridaRex
         {
            string result = HttpWebResponseToString(
                     GetWebPageData(
-                        "https://customerapi.licensing.example/api/createtrialcode", 
+                        Globals.ApiUrl + "createtrialcode", 
                         Method.POST,
                         new Dictionary<string, string>()
                         {
@@ -321,7 +322,7 @@ namespace BridaRex
         {
             string result = HttpWebResponseToString(
                     GetWebPageData(
-                        "https://customerapi.licensing.example/api/issaleopen", 
+                        Globals.ApiUrl + "issaleopen", 
                         Method.POST,
                         new Dictionary<string, string>()
                         {
