@@ -127,23 +127,17 @@ namespace BridaRex
 		private void SetVerifiedInfo()
 		{
 			lblInfo.Text = "Thanks for registering. One more step left.\n\n";
-			Label label = lblInfo;
-			label.Text = label.Text + "We have sent you an email to the email id you provided. Please click on the activation link in that email to activate your software.\n\n";
-			Label label2 = lblInfo;
-			label2.Text = label2.Text + "Your software will run the next time you run it after verifying your email.\n\n";
-			Label label3 = lblInfo;
-			label3.Text = label3.Text + "Contact Customer Support: http://vendor.example/support";
+			lblInfo.Text += "We have sent you an email to the email id you provided. Please click on the activation link in that email to activate your software.\n\n";
+			lblInfo.Text += "Your software will run the next time you run it after verifying your email.\n\n";
+			lblInfo.Text += "Contact Customer Support: http://vendor.example/support";
 		}
 
 		private void SetInvalidInfo()
 		{
 			lblInfo.Text = "The registration code you typed could not be verified, or is not open.\n\n";
-			Label label = lblInfo;
-			label.Text = label.Text + "The registration code has been sent to you via Email, which can sometimes take time. Please wait for the email to arrive.\n\n";
-			Label label2 = lblInfo;
-			label2.Text = label2.Text + "If you aren't getting the registration code or are having a problem registering and activating your software, please contact Customer Support.\n\n";
-			Label label3 = lblInfo;
-			label3.Text = label3.Text + "Contact Customer Support: http://vendor.example/support";
+			lblInfo.Text += "The registration code has been sent to you via Email, which can sometimes take time. Please wait for the email to arrive.\n\n";
+			lblInfo.Text += "If you aren't getting the registration code or are having a problem registering and activating your software, please contact Customer Support.\n\n";
+			lblInfo.Text += "Contact Customer Support: http://vendor.example/support";
 		}
 
 		private void SetPanel(GroupBox group)
