@@ -75,7 +75,6 @@ namespace BridaRex
 
 		public InfoBonus(string softID, string softwareName, string companyname)
 		{
-			components = null;
 			prodCode = softID;
 			softName = softwareName;
 			this.companyname = companyname;
