@@ -3,8 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Net;
 using System.Windows.Forms;
-using SecLicConst;
-using SecurityLic;
 using SysBasic;
 
 namespace BridaRex
@@ -225,9 +223,7 @@ namespace BridaRex
 		/// </summary>
 		protected virtual string RegisterBonus()
 		{
-			string text = "";
-			Security security = new Security(Globals.GoodCode);
-			text = SysBasic.SysBasic.GetNetworkAdapterDetail().MACAddress;
+			string text = SysBasic.SysBasic.GetNetworkAdapterDetail().MACAddress;
 			if (PublicSys.RegisterBonus(text, txtRegCode.Text, prodCode, txtName.Text, txtEmail.Text, companyname, softName))
 			{
 				return text;
@@ -237,7 +233,6 @@ namespace BridaRex
 
 		protected virtual bool SendRegCode()
 		{
-			new Security(Globals.GoodCode);
 			return PublicSys.CreateBonusCode(txtName.Text, txtEmail.Text, prodCode);
 		}
 
